@@ -17,10 +17,12 @@ public class Fumo : MonoBehaviour
         Debug.Log("FUMOOOOOO");
         this.GetComponent<SpriteRenderer>().sprite = dash11;
 
-        // The first check resets the counter whenever under 30 frames have passed, so the
-        // difference is 0 at the later checks and dash12 is what remains set.
+        // dash12 under 10 frames since the count started, dash13 under 20, vuoto under 30; at 30
+        // the count starts over.
         if (Time.frameCount - framePassatiFumo < 30){
             this.GetComponent<SpriteRenderer>().sprite = vuoto;
+        }
+        else {
             framePassatiFumo = Time.frameCount;
         }
         if (Time.frameCount - framePassatiFumo < 20){

@@ -160,9 +160,8 @@ public class Player : MonoBehaviour
             }
         }
         
-        // Runs only on a frame when both A and D are released at the same time; it then stops the
-        // body on both axes.
-        if (Input.GetKeyUp(KeyCode.A)&&Input.GetKeyUp(KeyCode.D)){
+        // Runs on the frame A or D is released; it then stops the body on both axes.
+        if (Input.GetKeyUp(KeyCode.A)||Input.GetKeyUp(KeyCode.D)){
             Rigidbody.velocity = new Vector2(0.0f, 0.0f);
             if (Time.frameCount - framePassati > frameDelay){
                 if (terra){
@@ -257,45 +256,51 @@ public class Player : MonoBehaviour
         // frame on which this method is called.
         if ((Input.GetKey(KeyCode.W)&&Input.GetKey(KeyCode.A)) || (Input.GetKeyDown(KeyCode.Joystick1Button0) && Input.GetAxis("Horizontal")<0)){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x - forzaX*diagonale, Rigidbody.velocity.y + forzaY*diagonale);
+            dash(6);
         }
         else if ((Input.GetKey(KeyCode.W)&&Input.GetKey(KeyCode.D))|| (Input.GetKeyDown(KeyCode.Joystick1Button0) && Input.GetAxis("Horizontal")>0)){
             // Unlike the up-left branch, this scales the current vertical speed by diagonale and
             // adds the full forzaY.
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x + forzaX*diagonale, Rigidbody.velocity.y*diagonale + forzaY);
+            dash(4);
         }
         else if ((Input.GetKey(KeyCode.S)&&Input.GetKey(KeyCode.D))||(Input.GetAxis("Vertical")<0 && Input.GetAxis("Horizontal")>0)){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x + forzaX*diagonale, Rigidbody.velocity.y*diagonale - forzaY);
+            dash(8);
         }
         else if ((Input.GetKey(KeyCode.S)&&Input.GetKey(KeyCode.A))||(Input.GetAxis("Vertical")<0 && Input.GetAxis("Horizontal")<0)){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x - forzaX*diagonale, Rigidbody.velocity.y*diagonale - forzaY);
+            dash(2);
         }
         else if (Input.GetKey(KeyCode.W)||Input.GetAxis("Vertical")>0){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x, Rigidbody.velocity.y + forzaY);
+            dash(1);
         }
         else if (Input.GetKey(KeyCode.A)||Input.GetAxis("Horizontal")<0){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x - forzaX, Rigidbody.velocity.y);
+            dash(3);
         }
         else if (Input.GetKey(KeyCode.S)||Input.GetAxis("Vertical")<0){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x, Rigidbody.velocity.y - forzaY);
+            dash(5);
         }
         else if (Input.GetKey(KeyCode.D)||Input.GetAxis("Horizontal")>0){
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x + forzaX, Rigidbody.velocity.y);
+            dash(7);
         }
 
     }
     
     /// <summary>
-    /// Places the smoke object next to the player per direction code 1 to 8; codes outside that
-    /// range do nothing.
+    /// Activates the smoke object and places it next to the player, behind the boost of direction
+    /// code 1 to 8; codes outside that range only activate it.
     /// </summary>
     void dash(int direzione){
+        fumoSprite.SetActive(true);
         switch(direzione)
         {
             case 1:
                 fumoSprite.transform.position = new Vector3(this.transform.position.x, this.transform.position.y-1, this.transform.position.z);
-                // Only code 1 activates the smoke object; the other codes move it and change its
-                // sprite without activating it.
-                fumoSprite.SetActive(true);
                 break;
 
             case 2:
@@ -319,7 +324,7 @@ public class Player : MonoBehaviour
                 break;
 
             case 6:
-                fumoSprite.transform.position = new Vector3(this.transform.position.x+1, this.transform.position.y+1, this.transform.position.z);
+                fumoSprite.transform.position = new Vector3(this.transform.position.x+1, this.transform.position.y-1, this.transform.position.z);
                 fumoSprite.GetComponent<SpriteRenderer>().sprite = dash21;
                 break;
 
@@ -329,7 +334,7 @@ public class Player : MonoBehaviour
                 break;
 
             case 8:
-                fumoSprite.transform.position = new Vector3(this.transform.position.x+1, this.transform.position.y+1, this.transform.position.z);
+                fumoSprite.transform.position = new Vector3(this.transform.position.x-1, this.transform.position.y+1, this.transform.position.z);
                 fumoSprite.GetComponent<SpriteRenderer>().sprite = dash21;
                 break;
 
