@@ -255,12 +255,10 @@ public class Player : MonoBehaviour
         // The joystick checks use GetKeyDown on the button, true on the press frame only, the
         // frame on which this method is called.
         if ((Input.GetKey(KeyCode.W)&&Input.GetKey(KeyCode.A)) || (Input.GetKeyDown(KeyCode.Joystick1Button0) && Input.GetAxis("Horizontal")<0)){
-            Rigidbody.velocity = new Vector2(Rigidbody.velocity.x - forzaX*diagonale, Rigidbody.velocity.y + forzaY*diagonale);
+            Rigidbody.velocity = new Vector2(Rigidbody.velocity.x - forzaX*diagonale, Rigidbody.velocity.y*diagonale + forzaY);
             dash(6);
         }
         else if ((Input.GetKey(KeyCode.W)&&Input.GetKey(KeyCode.D))|| (Input.GetKeyDown(KeyCode.Joystick1Button0) && Input.GetAxis("Horizontal")>0)){
-            // Unlike the up-left branch, this scales the current vertical speed by diagonale and
-            // adds the full forzaY.
             Rigidbody.velocity = new Vector2(Rigidbody.velocity.x + forzaX*diagonale, Rigidbody.velocity.y*diagonale + forzaY);
             dash(4);
         }

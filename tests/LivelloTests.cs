@@ -130,7 +130,7 @@ public class LivelloTests
     // The sideways rows also walk by velocitaX on that frame while under max.
     [Theory]
     [InlineData("Space W", 0f, 5f, 0f, -1f)]
-    [InlineData("Space W A", -4f, 3.5f, 1f, -1f)]
+    [InlineData("Space W A", -4f, 5f, 1f, -1f)]
     [InlineData("Space W D", 4f, 5f, -1f, -1f)]
     [InlineData("Space S D", 4f, -5f, -1f, 1f)]
     [InlineData("Space S A", -4f, -5f, 1f, 1f)]
